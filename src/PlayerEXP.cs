@@ -129,6 +129,7 @@ public class PlayerEXP : MonoBehaviour
     }
     void Start()
     {
+        TotalExp = GetExp();
         // These star objects are looked up once here. ShowTaskOverStar and the ShowStar methods
         // use them, so TaskTip must already hold this hierarchy when Start runs.
         s1 = GameUIController.instance.TaskTip.transform.Find("Panel/TaskFinishPage/Panel/TaskRate/StarGet/StarGet1").gameObject;
@@ -150,12 +151,12 @@ public class PlayerEXP : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds to the stored total only. TotalExp is not updated here, so PlayerLevel reflects the new
-    /// value only after something else reloads TotalExp.
+    /// Adds to the stored total and reloads TotalExp, so PlayerLevel reflects the new value at once.
     /// </summary>
     public void AddExp(int exp)
     {
         PlayerPrefs.SetInt(ep, exp + GetExp());
+        TotalExp = GetExp();
 
 
     }
@@ -173,10 +174,10 @@ public class PlayerEXP : MonoBehaviour
         int temp_sum_exp = 0;
         temp_sum_exp = TotalExp;
         while (temp_sum_exp >=
-               (int) (expFormula_a * (level ^ 3) + expFormula_b * (level ^ 2) + expFormula_c * level + expFormula_d))
+               (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d))
         {
             temp_sum_exp -=
-                (int) (expFormula_a * (level ^ 3) + expFormula_b * (level ^ 2) + expFormula_c * level + expFormula_d);
+                (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d);
             level++;
         }
         return level - 1;
@@ -195,14 +196,14 @@ public class PlayerEXP : MonoBehaviour
         int temp_sum_exp = 0;
         temp_sum_exp = TotalExp;
         while (temp_sum_exp >=
-               (int) (expFormula_a * (level ^ 3) + expFormula_b * (level ^ 2) + expFormula_c * level + expFormula_d))
+               (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d))
         {
             temp_sum_exp -=
-                (int) (expFormula_a * (level ^ 3) + expFormula_b * (level ^ 2) + expFormula_c * level + expFormula_d);
+                (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d);
             level++;
         }
         return temp_sum_exp * 100 /
-               (int) (expFormula_a * (level ^ 3) + expFormula_b * (level ^ 2) + expFormula_c * level + expFormula_d);
+               (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d);
     }
 
     public bool IsCompeletedTask(int idx)

@@ -1,0 +1,15 @@
+using UnityEngine;
+
+public class UGUIMenu : MonoBehaviour
+{
+    public static UGUIMenu Instance;
+    public AniUI aniUI;
+
+    void Awake()
+    {
+        if (Instance == null)
+        {
+            Instance = this;
+        }
+    }
+}
