@@ -208,7 +208,7 @@ public static class GameScene
         Click(finishPage, "Panel/RetryButton", exp.Task_ReTry);
         Click(finishPage, "Panel/ContinueButton", exp.Task_Continue);
         GameObject taskTime = Node(taskUI, "TaskTime", false);
-        Click(taskTime, "InfoButton", () => exp.HideTaskInfo(0));
+        Click(taskTime, "InfoButton", () => exp.ShowTaskInfo(exp.CurTaskId));
 
         exp.TaskInfoPage = Node(null, "TaskInfoPage", false);
         GameObject page = Node(exp.TaskInfoPage, "Panel");

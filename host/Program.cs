@@ -73,8 +73,9 @@ public static class Program
     static void Call(GameObject go, string target, string[] values)
     {
         string[] parts = target.Split('.');
-        object obj = parts[0] == "GameObject" ? go : go.GetComponent(parts[0]) ?? throw new ArgumentException("no " + parts[0] + " on " + go.name);
-        Type type = obj.GetType();
+        // A static class of the game, such as PoliceLevelCtl, is reached through any path.
+        object obj = parts[0] == "GameObject" ? go : go.GetComponent(parts[0]);
+        Type type = obj?.GetType() ?? typeof(PlayerEXP).Assembly.GetType(parts[0]) ?? throw new ArgumentException("no " + parts[0] + " on " + go.name);
         MemberInfo member = (MemberInfo)type.GetField(parts[1]) ?? type.GetProperty(parts[1]);
         if (member is FieldInfo field)
         {
@@ -122,8 +123,12 @@ public static class Program
 
     static void Show(Transform t, string indent)
     {
-        string line = indent + t.name + " pos=" + t.position + " yaw=" + t.eulerAngles.y.ToString("0.#", CultureInfo.InvariantCulture);
-        if (!t.gameObject.activeInHierarchy)
+        string line = indent + t.name;
+        if (t.position.sqrMagnitude > 0)
+            line += " pos=" + t.position;
+        if (t.eulerAngles.y != 0)
+            line += " yaw=" + t.eulerAngles.y.ToString("0.#", CultureInfo.InvariantCulture);
+        if (indent == "" && !t.gameObject.activeInHierarchy)
             line += " (hidden)";
         if (t.GetComponent<Text>() is Text text)
             line += " text=\"" + text.text + "\"";
