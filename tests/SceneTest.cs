@@ -1,5 +1,7 @@
 using System;
+using System.IO;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 // The game keeps static instances, so tests run one at a time.
@@ -8,8 +10,11 @@ using Xunit;
 /// <summary>Each test starts from empty PlayerPrefs and the scene that the host loads.</summary>
 public abstract class SceneTest : IDisposable
 {
+    protected readonly StringWriter output = new StringWriter();
+
     protected SceneTest()
     {
+        Console.SetOut(output);
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
         PoliceLevelCtl.level = 0;
@@ -19,7 +24,41 @@ public abstract class SceneTest : IDisposable
 
     public void Dispose() => EngineHost.Unload();
 
+    protected static DailyQuestsController Daily => DailyQuestsController.instance;
+    protected static PlayerEXP Exp => PlayerEXP.Instance;
+
+    protected static void Reload()
+    {
+        EngineHost.Unload();
+        GameScene.Load();
+    }
+
+    /// <summary>Saves today's quests with that target, as a roll would, and starts again.</summary>
+    protected static void SaveDay(int target, params int[] quests)
+    {
+        PlayerPrefs.DeleteAll();
+        foreach (int i in quests)
+        {
+            PlayerPrefs.SetInt("isEnable" + i, 1);
+            PlayerPrefs.SetInt("MaxCompleteCount" + i, target);
+        }
+        PlayerPrefs.SetInt("isEnable8", 1);
+        PlayerPrefs.SetInt("MaxCompleteCount8", 4);
+        PlayerPrefs.SetString("lastTime", DateTime.Now.ToString());
+        Reload();
+    }
+
     protected static GameObject Find(string path) => EngineHost.Find(path);
+
+    protected static bool Shown(string path) => Find(path).activeInHierarchy;
+
+    protected static string TextOf(string path) => Find(path).GetComponent<Text>().text;
+
+    protected static void Click(string path)
+    {
+        Assert.True(Shown(path), path + " is not shown");
+        Find(path).GetComponent<Button>().onClick.Invoke();
+    }
 
     protected static void Frames(int count, float seconds = 0.1f)
     {
