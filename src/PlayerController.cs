@@ -23,6 +23,7 @@ public class PlayerController : MonoBehaviour
     public void GetOffCarDone()
     {
         car = null;
+        moveCtl.ReSetOffCarAnim();
     }
 
     /// <summary>
