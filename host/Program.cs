@@ -73,10 +73,14 @@ public static class Program
     static void Call(GameObject go, string target, string[] values)
     {
         string[] parts = target.Split('.');
-        // A static class of the game, such as PoliceLevelCtl, is reached through any path.
+        // A static class of the game, such as PoliceLevelCtl, is reached through any path; the static
+        // members of a component are not (Platform.IsAdFreeAndroid stays as nothing here bought it).
         object obj = parts[0] == "GameObject" ? go : go.GetComponent(parts[0]);
-        Type type = obj?.GetType() ?? typeof(PlayerEXP).Assembly.GetType(parts[0]) ?? throw new ArgumentException("no " + parts[0] + " on " + go.name);
-        MemberInfo member = (MemberInfo)type.GetField(parts[1]) ?? type.GetProperty(parts[1]);
+        Type type = obj?.GetType() ?? typeof(PlayerEXP).Assembly.GetType(parts[0]);
+        if (type == null || obj == null && !(type.IsAbstract && type.IsSealed))
+            throw new ArgumentException("no " + parts[0] + " on " + go.name);
+        BindingFlags flags = BindingFlags.Public | (obj == null ? BindingFlags.Static : BindingFlags.Instance);
+        MemberInfo member = (MemberInfo)type.GetField(parts[1], flags) ?? type.GetProperty(parts[1], flags);
         if (member is FieldInfo field)
         {
             if (values.Length == 1)
@@ -91,7 +95,7 @@ public static class Program
             Console.WriteLine(target + " = " + property.GetValue(obj));
             return;
         }
-        foreach (MethodInfo method in type.GetMethods().Where(m => m.Name == parts[1] && m.GetParameters().Length == values.Length))
+        foreach (MethodInfo method in type.GetMethods(flags).Where(m => m.Name == parts[1] && m.GetParameters().Length == values.Length))
         {
             object[] args;
             try
