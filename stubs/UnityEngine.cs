@@ -305,7 +305,7 @@ namespace UnityEngine
 
         internal static bool Live(GameObject go) => loaded && InScene(go);
 
-        static IEnumerable<MonoBehaviour> Running() => objects.Where(go => InScene(go) && go.activeInHierarchy)
+        static List<MonoBehaviour> Running() => objects.Where(go => InScene(go) && go.activeInHierarchy)
             .SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
 
         static bool Runs(MonoBehaviour b) => b != null && b.enabled && b.gameObject.activeInHierarchy && InScene(b.gameObject);
@@ -323,7 +323,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in objects.ToList())
                 Destroy(go);
-            objects.Clear();
             loaded = false;
         }
 
@@ -334,7 +333,7 @@ namespace UnityEngine
         {
             frameSeconds = seconds;
             (keysDown, keysNext) = (keysNext, keysDown);
-            List<MonoBehaviour> running = Running().ToList();
+            List<MonoBehaviour> running = Running();
             foreach (MonoBehaviour b in running)
                 if (!b.started && Runs(b))
                 {
@@ -411,6 +410,7 @@ namespace UnityEngine
             go.transform.parent = null;
             foreach (Transform t in Descendants(go.transform))
             {
+                objects.Remove(t.gameObject);
                 t.gameObject.destroyed = true;
                 t.gameObject.components.ForEach(component => component.destroyed = true);
             }

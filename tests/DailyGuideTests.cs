@@ -11,12 +11,6 @@ public class DailyGuideTests : SceneTest
 
     static Transform Arrow(string name) => Find("Player/" + name).transform;
 
-    static void Drive(string car, int getOnCar)
-    {
-        PlayerController.instance.car = car == null ? null : Find(car).GetComponent<CarController>();
-        PlayerController.instance.GetComponent<Animator>().SetInteger("GetOnCar", getOnCar);
-    }
-
     static void SearchAndConfirm()
     {
         Frames(1, 21);

@@ -60,6 +60,13 @@ public abstract class SceneTest : IDisposable
         Find(path).GetComponent<Button>().onClick.Invoke();
     }
 
+    /// <summary>Gets into that car (null: gets off) as driving sets it.</summary>
+    protected static void Drive(string car, int getOnCar)
+    {
+        PlayerController.instance.car = car == null ? null : Find(car).GetComponent<CarController>();
+        PlayerController.instance.GetComponent<Animator>().SetInteger("GetOnCar", getOnCar);
+    }
+
     protected static void Frames(int count, float seconds = 0.1f)
     {
         for (int i = 0; i < count; i++)

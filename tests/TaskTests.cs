@@ -146,7 +146,7 @@ public class TaskTests : SceneTest
     public void LeavingRestoresThePlayerTheWorldAndTheSavedCar()
     {
         Start(1);
-        Drive();
+        Drive("Car", 1);
         PlayerPrefs.SetInt("PLAYERHEALTH", 60);
         GameController.instance.curMode.mode = GAMEMODE.NewGuide;
         Exp.ExitPos = new Vector3(5, 0, 5);
@@ -169,12 +169,6 @@ public class TaskTests : SceneTest
         Assert.Equal(1, GlobalInf.playerCarIndex);
         Assert.True(CarManage.instance.LoadMainCar[1].motorFlag);
         Assert.Equal(1, Count("MainCar1(Clone)"));
-    }
-
-    static void Drive()
-    {
-        PlayerController.instance.car = Find("Car").GetComponent<CarController>();
-        PlayerController.instance.GetComponent<Animator>().SetInteger("GetOnCar", 1);
     }
 
     [Fact]
