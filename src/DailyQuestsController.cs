@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 using System;
+using System.Globalization;
 using UnityEngine.UI;
 
 public class DailyQuestsController : MonoBehaviour {
@@ -69,7 +70,7 @@ public class DailyQuestsController : MonoBehaviour {
 
         // With no saved date the default is yesterday, so a first run always falls into the
         // new-day branch and rolls fresh quests.
-        lastTime = Convert.ToDateTime(PlayerPrefs.GetString("lastTime", System.DateTime.Now.AddDays(-1).ToString()));
+        lastTime = Convert.ToDateTime(PlayerPrefs.GetString("lastTime", System.DateTime.Now.AddDays(-1).ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture);
         int historyTime = lastTime.Day;
 
         // Day, month and year are all compared so that the same day number in a different month or
@@ -194,8 +195,7 @@ public class DailyQuestsController : MonoBehaviour {
             if (isFirstShowGuide)
             {
                 // The Animator's "GetOnCar" integer is read as greater than zero for riding and
-                // less than zero for on foot. A negative value on the first check leaves
-                // isFirstShowGuide set, so the check repeats on the next frame.
+                // zero or less for on foot (less than zero after getting off a car).
                 if (PlayerMovementCtl.Instance.animaCtl.GetComponent<Animator>().GetInteger("GetOnCar") > 0)
                 {
                     // On a motorbike the player arrow is used instead of the car arrow, so no
@@ -217,7 +217,7 @@ public class DailyQuestsController : MonoBehaviour {
                         guideDelayTimer = 0;
                     }
                 }
-                else if(PlayerMovementCtl.Instance.animaCtl.GetComponent<Animator>().GetInteger("GetOnCar") >= 0)
+                else if(PlayerMovementCtl.Instance.animaCtl.GetComponent<Animator>().GetInteger("GetOnCar") <= 0)
                 {
                     isFirstShowGuide = false;
                     isInCar = false;
@@ -320,11 +320,12 @@ public class DailyQuestsController : MonoBehaviour {
             }
         }
 
-        // G rolls a new set of daily quests and rebuilds the panel. H calls FinishQuests once for
-        // every task index.
+        // G rolls a new set of daily quests, sets their reward tiers and rebuilds the panel. H calls
+        // FinishQuests once for every task index.
         if(Input.GetKeyDown(KeyCode.G))
         {
             ResetCompleteTaskCount();
+            InitRewardIndex();
             InitDailyQuestsPanel();
         }
         if(Input.GetKeyDown(KeyCode.H))
@@ -525,6 +526,7 @@ public class DailyQuestsController : MonoBehaviour {
         isSearching = true;
         guidingTips.SetActive(false);
         dailyGuidePlayerArrow.SetActive(false);
+        dailyGuideCarArrow.SetActive(false);
         guideTips.SetActive(false);
         isGuding = false;
         dailyQuestWarningTimer = 0;
@@ -666,7 +668,7 @@ public class DailyQuestsController : MonoBehaviour {
 
         // Saving the date marks today's roll, so restarting on the same day loads it instead of
         // rolling again.
-        PlayerPrefs.SetString("lastTime", System.DateTime.Now.ToString());
+        PlayerPrefs.SetString("lastTime", System.DateTime.Now.ToString(CultureInfo.InvariantCulture));
 
         isAllDailyQuestsComplete = false;
 

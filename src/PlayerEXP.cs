@@ -777,10 +777,10 @@ public class PlayerEXP : MonoBehaviour
 
     void LateUpdate()
     {
-        // fixedDeltaTime is used because timeScale is 0 while the result page is open, and
+        // unscaledDeltaTime is used because timeScale is 0 while the result page is open, and
         // deltaTime would then stay 0 so the stars would never appear.
         if (isShowStar1 || isShowStar2 || isShowStar3)
-            showStarTimer += Time.fixedDeltaTime;
+            showStarTimer += Time.unscaledDeltaTime;
         if (isShowStar1 && showStarTimer > star1DelayTime)
         {
             ShowStar1();

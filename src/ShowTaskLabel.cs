@@ -47,7 +47,8 @@ public class ShowTaskLabel : MonoBehaviour {
         // stays at the minimap edge.
         if (need_no_Disappear)
         {
-            if (IsInArea)
+            // With no player there is no edge to pin to, so the label stays on its target.
+            if (IsInArea || PlayerController.instance == null)
             {
                 if (!getPositon && AttackAILabelPool.instance != null)
                 {

@@ -204,8 +204,8 @@ namespace UnityEngine
     public static class Time
     {
         public static float timeScale = 1;
-        public static float fixedDeltaTime = 0.02f;
-        public static float deltaTime => EngineHost.frameSeconds * timeScale;
+        public static float unscaledDeltaTime => EngineHost.frameSeconds;
+        public static float deltaTime => unscaledDeltaTime * timeScale;
     }
 
     public enum KeyCode { G, H }

@@ -77,6 +77,8 @@ public class DailyGuideTests : SceneTest
     [Fact]
     public void TheArrowFollowsThePlayerOnFootInACarAndOnAMotorbike()
     {
+        // The player got off a car before the guide: the on-foot arrow shows at once.
+        Drive(null, -1);
         SearchAndConfirm();
         Assert.True(Shown("Player/PlayerArrow"));
         Assert.Equal(0, Arrow("PlayerArrow").localEulerAngles.x);

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -28,14 +29,15 @@ public class DailyQuestTests : SceneTest
         Click("UI/DailyQuestsPanel/CloseButton");
         Assert.False(Shown("UI/DailyQuestsPanel"));
 
-        // Task i counts for quest i.
+        // Task i counts for quest i. The saved day is still read after the date format changed.
         Daily.FinishQuests(rolled[0]);
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         Reload();
         Assert.Equal(rolled, Rolled());
         Assert.Equal(1, Daily.DailyQuestInFoList[rolled[0]].completeCount);
 
         // The same day number of another month is another day.
-        PlayerPrefs.SetString("lastTime", DateTime.Now.AddMonths(-1).ToString());
+        PlayerPrefs.SetString("lastTime", DateTime.Now.AddMonths(-1).ToString(CultureInfo.InvariantCulture));
         Reload();
         Assert.Equal(0, Daily.DailyQuestInFoList.Sum(q => q.completeCount));
         Assert.Equal(4, Rolled().Length);

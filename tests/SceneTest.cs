@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using UnityEngine.UI;
@@ -15,6 +16,7 @@ public abstract class SceneTest : IDisposable
     protected SceneTest()
     {
         Console.SetOut(output);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         PlayerPrefs.DeleteAll();
         Time.timeScale = 1;
         PoliceLevelCtl.level = 0;
@@ -44,7 +46,7 @@ public abstract class SceneTest : IDisposable
         }
         PlayerPrefs.SetInt("isEnable8", 1);
         PlayerPrefs.SetInt("MaxCompleteCount8", 4);
-        PlayerPrefs.SetString("lastTime", DateTime.Now.ToString());
+        PlayerPrefs.SetString("lastTime", DateTime.Now.ToString(CultureInfo.InvariantCulture));
         Reload();
     }
 

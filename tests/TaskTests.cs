@@ -106,14 +106,14 @@ public class TaskTests : SceneTest
         Assert.Equal(2, PlayerPrefs.GetInt("1TASKSTARSAVE"));
         Assert.True(Daily.DailyQuestInFoList[1].isComplete);
         Assert.Equal(0, Time.timeScale);
-        Frames(50);
+        Frames(9);
         Assert.False(Shown(Finish + "TaskRate/StarGet/StarGet1"));
-        Frames(1);
+        Frames(2);
         Assert.True(Shown(Finish + "TaskRate/StarGet/StarGet1"));
         Assert.False(Shown(Finish + "TaskRate/StarGet/StarGet2"));
-        Frames(50);
+        Frames(10);
         Assert.True(Shown(Finish + "TaskRate/StarGet/StarGet2"));
-        Frames(100);
+        Frames(20);
         Assert.False(Shown(Finish + "TaskRate/StarGet/StarGet3"));
 
         // A worse run keeps the best stars; a failure pays nothing and lights no star.
