@@ -15,7 +15,7 @@ public class ShowTaskLabel : MonoBehaviour {
     /// This is a squared distance, so the player counts as in the area within 160 units, since 160
     /// squared is 25600.
     /// </summary>
-    private int Ae = 25600;
+    private int AreaDistanceSQR = 25600;
     private Vector3 LastPosint = new Vector3(0,0,0);
     void GetPosition()
     {
@@ -31,7 +31,7 @@ public class ShowTaskLabel : MonoBehaviour {
     {
         if (PlayerController.instance == null)
             return;
-        if (ToolFunction.SqrDistance(transform.parent.position, PlayerController.instance.transform.position) < Ae)
+        if (ToolFunction.SqrDistance(transform.parent.position, PlayerController.instance.transform.position) < AreaDistanceSQR)
         {
             IsInArea = true;
         }
