@@ -171,8 +171,7 @@ public class PlayerEXP : MonoBehaviour
         if (TotalExp == 0)
             return 0;
         int level = 1;
-        int temp_sum_exp = 0;
-        temp_sum_exp = TotalExp;
+        int temp_sum_exp = TotalExp;
         while (temp_sum_exp >=
                (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d))
         {
@@ -193,8 +192,7 @@ public class PlayerEXP : MonoBehaviour
         if (TotalExp == 0)
             return 0;
         int level = 1;
-        int temp_sum_exp = 0;
-        temp_sum_exp = TotalExp;
+        int temp_sum_exp = TotalExp;
         while (temp_sum_exp >=
                (int) (expFormula_a * (level * level * level) + expFormula_b * (level * level) + expFormula_c * level + expFormula_d))
         {
