@@ -224,10 +224,10 @@ public class PlayerEXP : MonoBehaviour
     {
         for (int i = 0; i < Instance.TaskTempList_small.Count; i++)
         {
-            GameObject id = Instance.TaskTempList_small[i];
-            if (id != null)
+            GameObject go = Instance.TaskTempList_small[i];
+            if (go != null)
             {
-                DestroyImmediate(id.gameObject);
+                DestroyImmediate(go);
             }
             Instance.TaskTempList_small.RemoveAt(i);
             i--;
@@ -431,7 +431,7 @@ public class PlayerEXP : MonoBehaviour
 		
         // CurTaskId picks the task prefab too, so TaskTempList must line up index for index with
         // Task2017.
-        tempnow = Instantiate(TaskTempList[CurTaskId]) as GameObject;
+        tempnow = Instantiate(TaskTempList[CurTaskId]);
         CitySenceController.instance.ClearAI();
         NOPeople = true;
         NoCar = true;
@@ -523,7 +523,7 @@ public class PlayerEXP : MonoBehaviour
 		string eventNameStartLevel = "Task_" + CurTaskId.ToString();
 		RiseSdk.Instance.UM_startLevel(eventNameStartLevel);
 		
-        tempnow = Instantiate(TaskTempList[CurTaskId]) as GameObject;
+        tempnow = Instantiate(TaskTempList[CurTaskId]);
         NOPeople = true;
         NoCar = true;
         NoPolice = true;
