@@ -97,7 +97,7 @@ public class DailyQuestsController : MonoBehaviour {
         // 20 seconds instead of the full 100 (with the default cooldown of 100).
         dailyQuestWarningTimer = 0.8f * dailyQuestWarningCD;
         UpdateGuidePointsList();
-        // Seeds tempList from guidePointsList, because GetClosedQuestPoint removes entries from
+        // Seeds tempList from guidePointsList, because GetClosestQuestPoint removes entries from
         // tempList as it filters them.
         DeepCopy();
         InitDailyQuestsPanel();
@@ -134,7 +134,7 @@ public class DailyQuestsController : MonoBehaviour {
                 // Refreshes the copy before each search, since the previous search may have
                 // removed far points from tempList.
                 DeepCopy();
-                guideTarget = GetClosedQuestPoint();
+                guideTarget = GetClosestQuestPoint();
                 if(guideTarget != null)
                 {
                     Debug.Log("FindSuceess");
@@ -558,7 +558,7 @@ public class DailyQuestsController : MonoBehaviour {
     /// Removes every point beyond the warning distance, then returns the closest of the remaining
     /// points, or null if none are left. This changes tempList.
     /// </summary>
-    Transform GetClosedQuestPoint()
+    Transform GetClosestQuestPoint()
     {
         Transform target = null;
         for (int i = 0; i < tempList.Count; i++)
